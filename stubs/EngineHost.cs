@@ -69,7 +69,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (long n = Ticks(seconds) / Ticks(FrameStep); n > 0; n--) Step();
+			for (long n = (long)Math.Round((double)Ticks(seconds) / Ticks(FrameStep)); n > 0; n--) Step();
 		}
 
 		// One frame: contacts, Start, Update, due coroutines, due Invokes, due destroys, then a

@@ -173,6 +173,11 @@ namespace UnityEngine
 			EngineHost.invokes.Add(new EngineHost.Timer { target = this, method = methodName, dueFrame = EngineHost.frame + 1, dueTicks = EngineHost.Due(time) });
 		}
 
+		public bool IsInvoking(string methodName)
+		{
+			return EngineHost.invokes.Any(t => t.target == this && t.method == methodName);
+		}
+
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine, null); }
 
 		public Coroutine StartCoroutine(string methodName)

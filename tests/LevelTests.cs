@@ -141,3 +141,181 @@ public class LevelTests : SceneTest
 		Assert.InRange(parts.Count(p => p.transform.parent == null), 2, 7);
 	}
 }
+
+public class GoalTests : SceneTest
+{
+	static void Play(int level)
+	{
+		PlayerPrefs.SetInt("levelNumber", level);
+		EngineHost.Load("RCC City");
+		Run("wait 0.02");
+	}
+
+	static GameManager Game { get { return GameManager.Instance; } }
+
+	static void Crates(int count)
+	{
+		for (int k = 0; k < count; k++) Run("move Player " + (-10 - 5 * k) + " 1 0", "wait 0.02");
+		Run("move Player 0 1 -20", "wait 0.02");
+	}
+
+	static void Wreck(float x)
+	{
+		for (int i = 0; i < 3; i++) Run("move Player " + x + " 1 -3.5", "wait 0.02", "move Player 0 1 -20", "wait 2");
+	}
+
+	static void Fly(float seconds) { Run("move Player 0 10 0", "wait " + seconds, "move Player 0 1 0", "wait 0.02"); }
+
+	[Fact]
+	public void LevelTwoCompletesThreeSecondsAfterFiveCratesAndTwoWrecks()
+	{
+		Play(2);
+		Crates(5);
+		Wreck(20);
+		Run("wait 3");
+		Assert.False(GamePlayValues.islevelCompleted);
+		Wreck(30);
+		Run("wait 0.9");
+		Assert.Equal(0, Pref("PlayerTotalCash"));
+		Run("wait 0.2", "wait 1");
+		Assert.Equal(5000, Pref("PlayerTotalCash"));
+		Assert.True(Active("levelCompleted"));
+	}
+
+	[Fact]
+	public void AirTimeCountsAFramePerFrameAndLandingAddsItToTheTotal()
+	{
+		Play(3);
+		Run("move Player 0 10 0", "wait 0.1");
+		Assert.Equal("5 s", Game.liveAirTimeText.text);
+		Time.timeScale = 0.5f;
+		Run("wait 0.04", "move Player 0 1 0", "wait 0.02");
+		Assert.Equal("0", Game.liveAirTimeText.text);
+		Assert.Equal("6 s", Game.totalAirTimeText.text);
+		Time.timeScale = 1;
+		Run("move Player 0 10 0", "wait 0.06", "turn Player 0 0 180", "move Player 0 1 0", "wait 0.02");
+		Assert.Equal("0", Game.liveAirTimeText.text);
+		Assert.Equal("9 s", Game.totalAirTimeText.text);
+		Run("wait 0.2");
+		Assert.Equal("0", Game.liveAirTimeText.text);
+	}
+
+	[Fact]
+	public void LevelThreePaysForFiveHundredAirAndCompletesWithFiveCrates()
+	{
+		Play(3);
+		Crates(5);
+		Run("wait 3.1");
+		Assert.False(GamePlayValues.islevelCompleted);
+		Fly(10);
+		Assert.Equal(5000, Pref("PlayerTotalCash"));
+		Assert.False(Game.totalAirImage.activeSelf);
+		Run("wait 2.9");
+		Assert.False(GamePlayValues.islevelCompleted);
+		Run("wait 0.2");
+		Assert.True(Active("levelCompleted"));
+	}
+
+	[Fact]
+	public void LevelFourCountsDriftFramesAndPaysOnceAtAThousand()
+	{
+		Play(4);
+		Run("drift on", "wait 0.1", "drift off", "wait 0.02");
+		Assert.Equal("", Game.Drift_Total_Score_Text.text);
+		Run("wait 3", "drift on", "wait 0.08");
+		Assert.Equal("3", Game.Drift_Score_Text.text);
+		Run("drift off", "wait 0.02");
+		Assert.Equal("3", Game.Drift_Total_Score_Text.text);
+		Assert.Equal("", Game.Drift_Score_Text.text);
+		Run("drift on", "wait 19.96", "drift off", "wait 0.02");
+		Assert.Equal("1000", Game.Drift_Total_Score_Text.text);
+		Assert.Equal(1000, Game.levelCash);
+		Run("wait 1");
+		Assert.Equal(5000, Pref("PlayerTotalCash"));
+		Assert.True(Active("levelCompleted"));
+		Run("click OnRestartClick", "wait 0.02");
+		Assert.Equal(5000, Pref("PlayerTotalCash"));
+		Assert.Equal("Objective Scene", EngineHost.Scene);
+	}
+
+	[Fact]
+	public void LevelFiveNeedsAirCratesAndWrecksAndHasThreeHundredAndTwoSeconds()
+	{
+		Play(5);
+		Assert.Equal("05:01:98", Find<timming>().textTime.text);
+		Crates(5);
+		Wreck(20);
+		Wreck(30);
+		Run("wait 3.1");
+		Assert.False(GamePlayValues.islevelCompleted);
+		Fly(10);
+		Run("wait 2.9");
+		Assert.Equal(0, Pref("PlayerTotalCash"));
+		Run("wait 0.2");
+		Assert.Equal(5000, Pref("PlayerTotalCash"));
+		Assert.True(Active("levelCompleted"));
+	}
+
+	[Fact]
+	public void TheTimerCountsDownAndFailsTheLevelAtZero()
+	{
+		Play(1);
+		timming timer = Find<timming>();
+		Assert.Equal("01:39:98", timer.textTime.text);
+		timer.count = 1.03f;
+		Run("wait 0.02");
+		Assert.Equal("00:01:01", timer.textTime.text);
+		Assert.False(GamePlayValues.isLevelFailed);
+		Run("wait 0.04");
+		Assert.Equal(-2000, Pref("PlayerTotalCash"));
+		Assert.True(Active("levelFailed"));
+		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void ThePlayerCrossingAPhaseGateSwitchesWhichEnemiesDrive()
+	{
+		Play(1);
+		bool[] Driving() { return new[] { "SimpleAI 3", "SimpleAI 4", "AI 1", "AI 2" }.Select(n => GameObject.Find(n).GetComponent<RCC_CarControllerV3>().canControl).ToArray(); }
+		Assert.Equal(new[] { true, true, false, false }, Driving());
+		Run("move Player 0 1 80", "wait 0.02");
+		Assert.Equal(new[] { false, false, true, true }, Driving());
+		Run("move AI 1 0 1 40", "wait 0.02");
+		Assert.Equal(new[] { false, false, true, true }, Driving());
+		Run("move Player 0 1 40", "wait 0.02");
+		Assert.Equal(new[] { true, true, false, false }, Driving());
+	}
+
+	[Fact]
+	public void EachContactLeavesAParticleForTwoSeconds()
+	{
+		Play(2);
+		Run("move Player 20 1 3.5", "wait 0.02");
+		Assert.Equal(new Vector3(20, 1, 1.75f), GameObject.Find("Hit Particles(Clone)").transform.position);
+		Run("wait 1.9");
+		Assert.True(Active("Hit Particles(Clone)"));
+		Run("wait 0.1");
+		Assert.False(Active("Hit Particles(Clone)"));
+	}
+
+	[Fact]
+	public void ThePickupTurnsTenDegreesASecond()
+	{
+		Play(1);
+		Transform pickup = GameObject.Find("Pickup").transform;
+		Vector3 before = pickup.TransformDirection(Vector3.forward);
+		Run("wait 1");
+		Vector3 after = pickup.TransformDirection(Vector3.forward);
+		Assert.Equal(System.Math.Cos(10 * System.Math.PI / 180), before.x * after.x + before.z * after.z, 4);
+		Assert.Equal(1f, pickup.TransformDirection(Vector3.up).y, 4);
+	}
+
+	[Fact]
+	public void ClosingTheRewardedOfferFailsTheLevel()
+	{
+		Play(1);
+		Run("click CrossByRewarded", "wait 0.02");
+		Assert.False(Active("rewarded_video_panel"));
+		Assert.True(Active("levelFailed"));
+	}
+}

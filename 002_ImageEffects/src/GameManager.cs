@@ -269,9 +269,11 @@ public class GameManager : MonoBehaviour
         totalDriftScore = totalDriftScore + driftscore_count;
         Drift_Total_Score_Text.text = totalDriftScore.ToString();
 
-        // Level 4's goal is a total drift score of 1000.
-        if (totalDriftScore >= 1000)
+        // Level 4's goal is a total drift score of 1000. isDriftStunt_Done makes it pay once, as
+        // later non-drifting frames still see the same total.
+        if (totalDriftScore >= 1000 && !isDriftStunt_Done)
         {
+          isDriftStunt_Done = true;
           MySoundManager.Instance.LevelCompleteSound();
 
           PlayerPrefs.SetInt("PlayerTotalCash", PlayerPrefs.GetInt("PlayerTotalCash") + 5000);
@@ -287,8 +289,9 @@ public class GameManager : MonoBehaviour
 
     }
 
-    // Level 2 needs two wrecked cars and five boxes. Completion runs three seconds later.
-    if (destry_car_count >= 2 && PlayerPrefs.GetInt("levelNumber") == 2 && GameManager.Instance.box_count >= 5)
+    // Level 2 needs two wrecked cars and five boxes. Completion is scheduled once and runs three
+    // seconds later.
+    if (destry_car_count >= 2 && PlayerPrefs.GetInt("levelNumber") == 2 && GameManager.Instance.box_count >= 5 && !IsInvoking("level2Complete"))
     {
       Invoke("level2Complete", 3);
 
