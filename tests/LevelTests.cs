@@ -3,9 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelTests : SceneTest
+/// <summary>
+/// Plays a level of the RCC City scene as the level selection leaves it: the car drives by moves.
+/// </summary>
+public abstract class CityTest : SceneTest
 {
-	static void Play(int level, int vehicle = 0)
+	protected static void Play(int level, int vehicle = 0)
 	{
 		PlayerPrefs.SetInt("levelNumber", level);
 		PlayerPrefs.SetInt("VehicleId", vehicle);
@@ -13,29 +16,28 @@ public class LevelTests : SceneTest
 		Run("wait 0.02");
 	}
 
-	static GameManager Game { get { return GameManager.Instance; } }
-	static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
-	static Image Health(string car) { return GameObject.Find(car).GetComponent<PartsSeparation>().healthbar; }
+	protected static GameManager Game { get { return GameManager.Instance; } }
+	protected static Image Health(string car) { return GameObject.Find(car).GetComponent<PartsSeparation>().healthbar; }
 
-	static void Crates(int count)
+	protected static void Crates(int count)
 	{
 		for (int k = 0; k < count; k++) Run("move Player " + (-10 - 5 * k) + " 1 0", "wait 0.02");
 		Run("move Player 0 1 -20", "wait 0.02");
 	}
 
 	// The front trigger and the body touch the enemy in the same frame, then the car backs off.
-	static void Ram(string enemy, float x)
+	protected static void Ram(float x) { Run("move Player " + x + " 1 -3.5", "wait 0.02", "move Player 0 1 -20", "wait 0.02"); }
+
+	protected static void Wreck(float x)
 	{
-		Run("move Player " + x + " 1 -3.5", "wait 0.02", "move Player 0 1 -20", "wait 0.02");
+		for (int i = 0; i < 3; i++) { Ram(x); Run("wait 2"); }
 	}
 
-	static void Wreck(string enemy, float x)
-	{
-		for (int i = 0; i < 3; i++) { Ram(enemy, x); Run("wait 2"); }
-	}
+	protected static void Fly(float seconds) { Run("move Player 0 10 0", "wait " + seconds, "move Player 0 1 0", "wait 0.02"); }
+}
 
-	static void Fly(float seconds) { Run("move Player 0 10 0", "wait " + seconds, "move Player 0 1 0", "wait 0.02"); }
-
+public class LevelTests : CityTest
+{
 	[Fact]
 	public void SetupTurnsOnTheLevelAndCarAndItsHud()
 	{
@@ -86,15 +88,15 @@ public class LevelTests : SceneTest
 	public void ThreeRamsTwoSecondsApartWreckAnEnemy()
 	{
 		Play(2);
-		Ram("SimpleAI 1", 20);
+		Ram(20);
 		Assert.Equal(0.6f, Health("SimpleAI 1").fillAmount, 3);
 		Assert.Equal(0.97f, Health("Player").fillAmount, 3);
-		Ram("SimpleAI 1", 20);
+		Ram(20);
 		Assert.Equal(0.6f, Health("SimpleAI 1").fillAmount, 3);
 		Run("wait 2");
-		Ram("SimpleAI 1", 20);
+		Ram(20);
 		Run("wait 2");
-		Ram("SimpleAI 1", 20);
+		Ram(20);
 		Assert.False(Active("SimpleAI 1"));
 		Assert.Equal(2000, Game.levelCash);
 		Assert.Equal("1", Game.level_Car_count.text);
@@ -122,7 +124,7 @@ public class LevelTests : SceneTest
 		Play(2);
 		PlayerPrefs.SetInt("PlayerTotalCash", 500);
 		Health("Player").fillAmount = 0.03f;
-		Ram("SimpleAI 1", 20);
+		Ram(20);
 		Assert.Equal(-1500, Pref("PlayerTotalCash"));
 		Assert.True(Active("levelFailed"));
 	}
@@ -142,30 +144,8 @@ public class LevelTests : SceneTest
 	}
 }
 
-public class GoalTests : SceneTest
+public class GoalTests : CityTest
 {
-	static void Play(int level)
-	{
-		PlayerPrefs.SetInt("levelNumber", level);
-		EngineHost.Load("RCC City");
-		Run("wait 0.02");
-	}
-
-	static GameManager Game { get { return GameManager.Instance; } }
-
-	static void Crates(int count)
-	{
-		for (int k = 0; k < count; k++) Run("move Player " + (-10 - 5 * k) + " 1 0", "wait 0.02");
-		Run("move Player 0 1 -20", "wait 0.02");
-	}
-
-	static void Wreck(float x)
-	{
-		for (int i = 0; i < 3; i++) Run("move Player " + x + " 1 -3.5", "wait 0.02", "move Player 0 1 -20", "wait 2");
-	}
-
-	static void Fly(float seconds) { Run("move Player 0 10 0", "wait " + seconds, "move Player 0 1 0", "wait 0.02"); }
-
 	[Fact]
 	public void LevelTwoCompletesThreeSecondsAfterFiveCratesAndTwoWrecks()
 	{
