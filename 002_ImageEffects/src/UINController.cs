@@ -310,7 +310,7 @@ public class UINController : MonoBehaviour
 	{
 		MySoundManager.Instance.ButtonSound ();
   
-		Application.OpenURL (" https://games.example/more");
+		Application.OpenURL ("https://games.example/more");
 
 	}
 
