@@ -21,20 +21,21 @@ namespace UnityEngine
 
 		string Describe(string member, object[] args)
 		{
+			if (args == null) return member;
 			return member + "(" + string.Join(", ", args.Select(a => a is AndroidJavaRunnable ? "runnable" : a is AndroidJavaObject o ? o.javaName : a)) + ")";
 		}
 
 		T Answer<T>(string member, object[] args)
 		{
 			Debug.Log("Android: " + javaName + "." + Describe(member, args));
-			foreach (AndroidJavaRunnable run in args.OfType<AndroidJavaRunnable>()) run();
+			foreach (AndroidJavaRunnable run in (args ?? new object[0]).OfType<AndroidJavaRunnable>()) run();
 			return typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject(javaName + "." + member) : default(T);
 		}
 
 		public void Call(string methodName, params object[] args) { Answer<object>(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
-		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName, new object[0]); }
+		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName, null); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

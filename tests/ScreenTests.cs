@@ -227,7 +227,7 @@ public class PluginTests : SceneTest
 		EngineHost.Load("UIMainMenu");
 		Assert.Equal(new[] { "addBannerAdUnit(banner-unit)", "addInterstitialAdUnit(interstitial-start-unit)", "addInterstitialAdUnit(interstitial-gameplay-end-unit)", "addRewardedAdUnit(rewarded-car-selection-unit)", "initMoPubPlugin()", "showLogs(True)" },
 			EngineHost.Log.Where(l => l.StartsWith("MoPubAds.")).Select(l => l.Substring(9)));
-		Assert.Single(EngineHost.Log.Where(l => l.StartsWith("NotificationManager.RegisterNotification(") && l.Contains(", every 86400 s, 2, True, Get Back")));
+		Assert.Single(EngineHost.Log, l => l.StartsWith("NotificationManager.RegisterNotification(") && l.Contains(", every 86400 s, 2, True, Get Back"));
 		Assert.False(Logged("Android:"));
 	}
 
@@ -236,7 +236,7 @@ public class PluginTests : SceneTest
 	{
 		Application.platform = RuntimePlatform.Android;
 		EngineHost.Load("UISplashScreen");
-		Assert.Equal(new[] { "com.plugin.firebase.OziPlugin.instance()", "com.plugin.firebase.OziPlugin.instance.SetUnityCallbackListener(GooglePlugin)", "com.unity3d.player.UnityPlayer.currentActivity()", "com.plugin.firebase.OziPlugin.instance.setMainContext(com.unity3d.player.UnityPlayer.currentActivity)", "com.plugin.firebase.OziPlugin.instance.setIsUnityBuild(True)" },
+		Assert.Equal(new[] { "com.plugin.firebase.OziPlugin.instance()", "com.plugin.firebase.OziPlugin.instance.SetUnityCallbackListener(GooglePlugin)", "com.unity3d.player.UnityPlayer.currentActivity", "com.plugin.firebase.OziPlugin.instance.setMainContext(com.unity3d.player.UnityPlayer.currentActivity)", "com.plugin.firebase.OziPlugin.instance.setIsUnityBuild(True)" },
 			EngineHost.Log.Where(l => l.StartsWith("Android: ")).Select(l => l.Substring(9)));
 	}
 
