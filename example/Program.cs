@@ -38,7 +38,7 @@ public static class Commands
 			case "wait": EngineHost.Run(float.Parse(words[1])); break;
 			case "key": EngineHost.Hold(Enum.Parse<KeyCode>(words[1])); EngineHost.Step(); break;
 			case "move": Named(words).transform.position = Vector(words); break;
-			case "turn": Named(words).transform.rotation = Quaternion.Euler(Vector(words).x, Vector(words).y, Vector(words).z); break;
+			case "turn": Vector3 degrees = Vector(words); Named(words).transform.rotation = Quaternion.Euler(degrees.x, degrees.y, degrees.z); break;
 			case "drift": Object.FindObjectsOfType<RCC_CarControllerV3>().First(c => c.gameObject.CompareTag("Player")).driftingNow = words[1] == "on"; break;
 			case "show": Show(rest, output); break;
 			default: output.WriteLine("unknown command: " + words[0]); break;

@@ -60,9 +60,14 @@ namespace UnityEngine
 				Debug.Log("Error: Scene '" + scene + "' couldn't be loaded because it has no builder.");
 				return;
 			}
-			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToArray()) g.DestroyNow();
+			DestroyScene();
 			Scene = scene;
 			build();
+		}
+
+		static void DestroyScene()
+		{
+			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToArray()) g.DestroyNow();
 		}
 
 		public static void Hold(KeyCode key) { held.Add(key); }
@@ -193,7 +198,7 @@ namespace UnityEngine
 		// Clears the scene, PlayerPrefs, time, keys and what was logged; the builders stay.
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToArray()) g.DestroyNow();
+			DestroyScene();
 			objects.Clear();
 			invokes.Clear();
 			destroys.Clear();

@@ -25,15 +25,15 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		// The scripts copy whole GameObjects only.
+		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-			GameObject copy = source.Clone(null);
-			copy.name = source.name + "(Clone)";
+			GameObject copy = original.Clone(null);
+			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			copy.SetActive(true);
-			return original is GameObject ? (T)(Object)copy : (T)(Object)copy.components[source.components.IndexOf((Component)(Object)original)];
+			return copy;
 		}
 
 		public static void Destroy(Object obj, float t = 0f)
