@@ -17,7 +17,12 @@ public static class Program
 		Scenes.Register();
 		EngineHost.Load("UISplashScreen");
 		string line;
-		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null) Commands.Run(line, Console.Out);
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			// A failing command is reported and the game goes on, as Unity logs an exception in a handler.
+			try { Commands.Run(line, Console.Out); }
+			catch (Exception e) { Console.WriteLine(line.Trim() + ": " + (e.InnerException ?? e).Message); }
+		}
 	}
 }
 
@@ -73,10 +78,11 @@ public static class Commands
 
 	static void Show(string name, TextWriter output)
 	{
+		Transform root = name.Length > 0 ? GameObject.Find(name).transform : null;
 		output.WriteLine("scene: " + EngineHost.Scene);
-		if (name.Length > 0)
+		if (root != null)
 		{
-			Tree(GameObject.Find(name).transform, "", output);
+			Tree(root, "", output);
 			return;
 		}
 		output.WriteLine("prefs: " + string.Join(", ", EngineHost.Prefs.Select(p => p.Key + "=" + p.Value)));

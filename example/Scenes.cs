@@ -115,7 +115,7 @@ public static class Scenes
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject level = Make("Level " + (i + 1), ui.levelsSelection.transform);
-			Make("Lock", level.transform);
+			if (i > 0) Make("Lock", level.transform);
 			ui.levelCircles[i] = Make("Selected", level.transform, false).AddComponent<Image>();
 		}
 		ui.locked_Panel.SetActive(false);

@@ -182,7 +182,11 @@ public class ItemsTests : SceneTest
 
 public class LevelSelectionTests : SceneTest
 {
-	static bool Shown(int level, string part) { return GameObject.Find("Level " + level).transform.FindChild(part).gameObject.activeSelf; }
+	static bool Shown(int level, string part)
+	{
+		Transform t = GameObject.Find("Level " + level).transform.FindChild(part);
+		return t != null && t.gameObject.activeSelf;
+	}
 
 	[Fact]
 	public void FirstRunSeedsOneUnlockedLevelAndOpeningResetsTheLevel()
@@ -193,7 +197,7 @@ public class LevelSelectionTests : SceneTest
 		Assert.Equal(1, Pref("unlockedLevels"));
 		Assert.Equal(1, Pref("levelNumber"));
 		Assert.True(Logged("MoPubAds.showAd(interstitial-start-unit)"));
-		Assert.True(Shown(1, "Lock") && Shown(2, "Lock"));
+		Assert.True(!Shown(1, "Lock") && Shown(2, "Lock"));
 	}
 
 	[Fact]
@@ -202,7 +206,7 @@ public class LevelSelectionTests : SceneTest
 		PlayerPrefs.SetInt("unlockedLevels", 3);
 		EngineHost.Load("LevelSelectionScene");
 		Run("wait 0.02");
-		Assert.Equal(new[] { true, false, false, true, true }, Enumerable.Range(1, 5).Select(l => Shown(l, "Lock")));
+		Assert.Equal(new[] { false, false, false, true, true }, Enumerable.Range(1, 5).Select(l => Shown(l, "Lock")));
 		Run("click OnLevelClick 3");
 		Assert.Equal(3, Pref("levelNumber"));
 		Run("click OnLevelClick 4");
