@@ -39,7 +39,7 @@ public static class Commands
 		string rest = string.Join(" ", words.Skip(1));
 		switch (words[0])
 		{
-			case "click": Click(words[1], words.Length > 2 ? string.Join(" ", words.Skip(2)) : null); break;
+			case "click": Click(words[1], words.Length > 2 ? string.Join(" ", words.Skip(2)) : null, output); break;
 			case "wait": EngineHost.Run(float.Parse(words[1])); break;
 			case "key": EngineHost.Hold(Enum.Parse<KeyCode>(words[1])); EngineHost.Step(); break;
 			case "move": Named(words).transform.position = Vector(words); break;
@@ -51,7 +51,7 @@ public static class Commands
 	}
 
 	// Calls the public method on the active behaviour that has it, as a button or a plug-in callback would.
-	static void Click(string method, string arg)
+	static void Click(string method, string arg, TextWriter output)
 	{
 		int count = arg == null ? 0 : 1;
 		foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
@@ -61,7 +61,7 @@ public static class Commands
 			m.Invoke(m.IsStatic ? null : b, count == 0 ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType) });
 			return;
 		}
-		Console.WriteLine("no active behaviour has " + method);
+		output.WriteLine("no active behaviour has " + method);
 	}
 
 	// The object name may hold spaces: the last three words are the coordinates.
