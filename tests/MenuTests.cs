@@ -84,8 +84,6 @@ public class GarageTests : SceneTest
 {
 	public GarageTests() { EngineHost.Load("UIItemSelection"); Run("wait 0.02"); }
 
-	static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
-
 	[Fact]
 	public void ArrowsWalkTheCarsShowingPriceAndBuyOrSelectByOwnership()
 	{
@@ -238,20 +236,18 @@ public class LevelSelectionTests : SceneTest
 
 public class ObjectiveTests : SceneTest
 {
-	static string Typed() { return GameObject.Find("TutorialText").GetComponent<UnityEngine.UI.Text>().text; }
-
 	[Fact]
 	public void TheObjectiveIsTypedALetterATenthWithItsSoundThenCrossPlays()
 	{
 		PlayerPrefs.SetInt("levelNumber", 1);
 		EngineHost.Load("Objective Scene");
 		Run("wait 0.02");
-		Assert.Equal("B", Typed());
+		Assert.Equal("B", Text("TutorialText"));
 		Run("wait 0.2");
-		Assert.Equal("Bre", Typed());
+		Assert.Equal("Bre", Text("TutorialText"));
 		Assert.Equal(3, Find<_Objective>().source.oneShots.Count);
 		Run("wait 1.5");
-		Assert.Equal("Break 10 Boxes.", Typed());
+		Assert.Equal("Break 10 Boxes.", Text("TutorialText"));
 		Assert.True(Active("crossButton"));
 		Assert.False(Active("skipButton"));
 		Run("click CrossButton", "wait 0.02");
@@ -266,7 +262,7 @@ public class ObjectiveTests : SceneTest
 		PlayerPrefs.SetInt("levelNumber", level);
 		EngineHost.Load("Objective Scene");
 		Run("wait 0.02", "click SkipClick", "wait 0.2");
-		Assert.Equal(text, Typed());
+		Assert.Equal(text, Text("TutorialText"));
 		Assert.True(Active("crossButton"));
 		Assert.False(Active("skipButton"));
 	}

@@ -32,4 +32,6 @@ public abstract class SceneTest
 	protected static T Find<T>() where T : Object { return Object.FindObjectsOfType<T>().First(); }
 
 	protected static bool Active(string name) { return GameObject.Find(name) != null; }
+
+	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 }
