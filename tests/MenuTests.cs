@@ -91,6 +91,7 @@ public class GarageTests : SceneTest
 		Assert.False(Active("previousButton"));
 		PlayerPrefs.SetInt("car_2", 0);
 		Run("click OnForwardClick", "wait 0.02");
+		Assert.Equal(new[] { false, true, false, false }, new[] { "Spec 1", "Spec 2", "Spec 3", "Spec 4" }.Select(Active));
 		Assert.Equal("$10000", Text("car_price"));
 		Assert.True(Active("buy_button"));
 		Assert.False(Active("select_button"));

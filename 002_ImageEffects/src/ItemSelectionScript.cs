@@ -166,6 +166,8 @@ public class ItemSelectionScript : MonoBehaviour {
 		if (LiveManager.Instance.vehicle_index < endCounter -1) 
 		{
 			
+			// The spec panel of the car being left is hidden before the index changes.
+			Item_Spec_Panel[LiveManager.Instance.vehicle_index].SetActive(false);
 			LiveManager.Instance.vehicle_index ++;
 			goItemSelection[LiveManager.Instance.vehicle_index].SetActive(true);
 			Item_Spec_Panel[LiveManager.Instance.vehicle_index].SetActive(true);
