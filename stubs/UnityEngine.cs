@@ -425,7 +425,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return EngineHost.held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return EngineHost.held.Contains(key); }
 	}
 
 	public class YieldInstruction { }

@@ -28,9 +28,8 @@ public class UIMainMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        // GetKey is true on every frame the key is held, so these lines and the ad show run once
-        // per frame while Escape is down.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame Escape is pressed, so a held key shows the ad once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             gamePanel.SetActive(false);
             exitPanel.SetActive(true);
