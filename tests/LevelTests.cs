@@ -77,7 +77,9 @@ public class LevelTests : CityTest
 		Crates(9);
 		Run("wait 3");
 		Assert.False(GamePlayValues.islevelCompleted);
+		Object.Instantiate(GameObject.Find("Crate 10"), new Vector3(-55, 1, 1), Quaternion.identity);
 		Run("move Player -55 1 0", "wait 1.9");
+		Assert.Equal(11, Game.box_count);
 		Assert.Equal(0, Pref("PlayerTotalCash"));
 		Run("wait 0.14");
 		Assert.Equal(5000, Pref("PlayerTotalCash"));
@@ -130,12 +132,14 @@ public class LevelTests : CityTest
 	}
 
 	[Fact]
-	public void PartEventsCostAHundredDownToZeroAndDetachEachPartOnce()
+	public void PartEventsFiveSecondsApartCostAHundredDownToZeroAndDetachEachPartOnce()
 	{
 		Play(2);
 		Run("wait 40");
 		Game.levelCash = 250;
-		for (int i = 0; i < 9; i++) Run("move Player 20 1 3.5", "wait 0.02", "move Player 0 1 -20", "wait 0.02");
+		for (int i = 0; i < 10; i++) Run("move Player 20 1 3.5", "wait 0.02", "move Player 0 1 -20", "wait 0.02");
+		Assert.Equal(150, Game.levelCash);
+		for (int i = 0; i < 9; i++) Run("wait 5", "move Player 20 1 3.5", "wait 0.02", "move Player 0 1 -20", "wait 0.02");
 		Assert.Equal(0, Game.levelCash);
 		PartsSeparation car = Object.FindObjectsOfType<PartsSeparation>().First(p => p.tag == "Player");
 		GameObject[] parts = { car.door_left, car.door_right, car.bonut, car.front_grill, car.skull, car.drum1, car.drum2 };
@@ -178,6 +182,8 @@ public class GoalTests : CityTest
 		Assert.Equal("9 s", Game.totalAirTimeText.text);
 		Run("wait 0.2");
 		Assert.Equal("0", Game.liveAirTimeText.text);
+		Run("turn Player 0 0 0", "wait 0.02");
+		Assert.Equal("9 s", Game.totalAirTimeText.text);
 	}
 
 	[Fact]
@@ -188,9 +194,10 @@ public class GoalTests : CityTest
 		Run("wait 3.1");
 		Assert.False(GamePlayValues.islevelCompleted);
 		Fly(10);
+		Fly(0.1f);
 		Assert.Equal(5000, Pref("PlayerTotalCash"));
 		Assert.False(Game.totalAirImage.activeSelf);
-		Run("wait 2.9");
+		Run("wait 2.76");
 		Assert.False(GamePlayValues.islevelCompleted);
 		Run("wait 0.2");
 		Assert.True(Active("levelCompleted"));
@@ -263,6 +270,9 @@ public class GoalTests : CityTest
 		Run("move AI 1 0 1 40", "wait 0.02");
 		Assert.Equal(new[] { false, false, true, true }, Driving());
 		Run("move Player 0 1 40", "wait 0.02");
+		Assert.Equal(new[] { true, true, false, false }, Driving());
+		GameObject.Find("Phase 1").GetComponent<AISwichHandling>().ai_array_phase1 = Enumerable.Range(1, 4).Select(i => GameObject.Find("SimpleAI " + i)).ToArray();
+		Run("move Player 0 1 80", "wait 0.02", "move Player 0 1 40", "wait 0.02");
 		Assert.Equal(new[] { true, true, false, false }, Driving());
 	}
 

@@ -28,17 +28,23 @@ public class AISwichHandling : MonoBehaviour
         {
             if(transform.name == "Phase 1")
             {
-                for (int i = 0; i < ai_array_phase1.Length; i++)
+                for (int i = 0; i < ai_array_phase2.Length; i++)
                 {
                     ai_array_phase2[i].transform.GetComponent<RCC_CarControllerV3>().canControl = false;
+                }
+                for (int i = 0; i < ai_array_phase1.Length; i++)
+                {
                     ai_array_phase1[i].transform.GetComponent<RCC_CarControllerV3>().canControl = true;
                 }
             }
             else if(transform.name == "Phase 2")
             {
-                for (int i = 0; i < ai_array_phase2.Length; i++)
+                for (int i = 0; i < ai_array_phase1.Length; i++)
                 {
                     ai_array_phase1[i].transform.GetComponent<RCC_CarControllerV3>().canControl = false;
+                }
+                for (int i = 0; i < ai_array_phase2.Length; i++)
+                {
                     ai_array_phase2[i].transform.GetComponent<RCC_CarControllerV3>().canControl = true;
                 }
             }
@@ -47,7 +53,7 @@ public class AISwichHandling : MonoBehaviour
 
     void WaitAndActivate1()
     {                
-        for (int i = 3; i < ai_array_phase2.Length; i++)
+        for (int i = 3; i < ai_array_phase1.Length; i++)
         {
                 ai_array_phase1[i].transform.GetComponent<RCC_CarControllerV3>().enabled = true;
                 ai_array_phase1[i].transform.GetComponent<RCC_AICarController>().enabled = true;

@@ -44,9 +44,8 @@ public class BreakableThings : MonoBehaviour
             GameManager.Instance.box_count++;
             GameManager.Instance.level_box_count.text = GameManager.Instance.box_count.ToString();
             GameManager.Instance.levelCash += 1000;
-            // Every crate from the tenth on schedules completion, two seconds later on this
-            // crate's object.
-            if (GameManager.Instance.box_count >= 10)
+            // The tenth crate schedules completion, two seconds later on this crate's object.
+            if (GameManager.Instance.box_count == 10)
             {
                 // GetInt returns 0 when the key is missing, so no completion is scheduled then.
                 if (PlayerPrefs.GetInt("levelNumber") == 1)

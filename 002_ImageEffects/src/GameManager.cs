@@ -389,18 +389,20 @@ public class GameManager : MonoBehaviour
 
   /// <summary>
   /// Adds the finished jump's live time to the total. Levels 3 and 5 set their air goal once the
-  /// total reaches 500.
+  /// total reaches 500; level 3 pays its bonus only the first time.
   /// </summary>
   public void myfixedfunctionforAirtime()
   {
 
     totalAirTime = totalAirTime + liveAirTime;
+    // Cleared once counted, so a later flip or landing with no new jump adds nothing.
+    liveAirTime = 0;
 
     totalAirTimeText.text = string.Empty + totalAirTime + " s";
 
 
 
-    if (totalAirTime >= 500f && PlayerPrefs.GetInt("levelNumber") == 3)
+    if (totalAirTime >= 500f && PlayerPrefs.GetInt("levelNumber") == 3 && !isAIrStunt_Done_level_3)
     {
       MySoundManager.Instance.LevelCompleteSound();
       PlayerPrefs.SetInt("PlayerTotalCash", PlayerPrefs.GetInt("PlayerTotalCash") + 5000);

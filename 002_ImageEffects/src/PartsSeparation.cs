@@ -156,9 +156,8 @@ public class PartsSeparation : MonoBehaviour {
 				
 
 				
-				// Adds 5 to the last threshold, not to Time.time. Starting from 0 at t = 20 s,
-				// events pass at thresholds 0, 5, 10 and 15 until it catches up.
-				nextPartSeparate += 5;
+				// The next part event waits 5 seconds from this one.
+				nextPartSeparate = Time.time + 5;
 				
 				
 				
