@@ -227,7 +227,7 @@ public class GameManager : MonoBehaviour
         {
           level_Box_count_Image.SetActive(false);
           level_Car_count_Image.SetActive(false);
-          totalDriftImage.gameObject.SetActive(true);
+          totalDriftImage.SetActive(true);
           RCCSettings.behaviorType = RCC_Settings.BehaviorType.Drift;
           // Drift scoring in Update stays off until Level4Loaded runs three seconds later.
           Invoke("Level4Loaded", 3);

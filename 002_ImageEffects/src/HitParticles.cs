@@ -28,7 +28,7 @@ public class HitParticles : MonoBehaviour
         foreach (ContactPoint contact in col.contacts)
         {
 
-            GameObject hit_particleObj = Instantiate(hit_particles, contact.point, Quaternion.identity) as GameObject;
+            GameObject hit_particleObj = Instantiate(hit_particles, contact.point, Quaternion.identity);
 
             Destroy(hit_particleObj, 2f);
 

@@ -119,7 +119,7 @@ public class UINController : MonoBehaviour
 			// When the stored total plus level cash is zero or less, the level score shows "0" and
 			// the total text is left as it was.
 			if (total_Pesy <= 0) {
-				GameManager.Instance.failed_Level_Score_Text.text = ("0").ToString ();
+				GameManager.Instance.failed_Level_Score_Text.text = "0";
 			} else {
 			GameManager.Instance.failed_Level_Score_Text.text = currentScoreValue.ToString ();
 			GameManager.Instance.failed_Total_Score_Text.text = (PlayerPrefs.GetInt ("PlayerTotalCash") + currentScoreValue).ToString ();

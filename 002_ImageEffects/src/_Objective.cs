@@ -10,7 +10,6 @@ using System.Collections.Generic;
 /// </summary>
 public class _Objective : MonoBehaviour
 {
-	string test = string.Empty;
 	public Text TutorialText;
 	public GameObject skipButton;
 	public GameObject crossButton;
@@ -66,14 +65,12 @@ Debug.Log("levelNumber in _Objr=ective : " + level);
 
 	IEnumerator waitForNext ()
 	{
-		int length = 0;
-		length = ObjectiveText1.Length;
+		int length = ObjectiveText1.Length;
 		// Text is typed one letter every 0.1 seconds with a click sound; skip stops the loop, and
 		// SkipClick shows the full text.
 		for (int x = 0; x < length && skip == false; x++) {
-			test = string.Empty + ObjectiveText1 [x];
 			source.PlayOneShot (letter);
-			TutorialText.text += test;
+			TutorialText.text += ObjectiveText1 [x];
 			yield return new WaitForSeconds (0.1f);
 		}
 		crossButton.SetActive (true);
@@ -94,7 +91,7 @@ Debug.Log("levelNumber in _Objr=ective : " + level);
 	public void CrossButton ()
 	{
 		Time.timeScale = 1;
-		this.gameObject.transform.GetChild (0).gameObject.SetActive (false);
+		transform.GetChild (0).gameObject.SetActive (false);
 		SceneManager.LoadScene ("RCC City");
 	}
 

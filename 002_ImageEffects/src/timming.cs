@@ -58,7 +58,7 @@ public class timming : MonoBehaviour
 		 string CalculateTime()
         {
             // For example, count 125.37 gives 02:05:37 as minutes, seconds and hundredths.
-            minutes = (int)Mathf.Floor(count / 60);
+            minutes = Mathf.Floor(count / 60);
             seconds = (int)(count) % 60;
             milliseconds = (int)(count * 100f) % 100;
             return string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, milliseconds);
