@@ -144,13 +144,13 @@ public class OziPlugin : MonoBehaviour
     public void RegisterNotification()
     {
         NotificationManager.Instance().SetCaptian("Super Spider Robot Battle Hero");
-        // The time is "now", so despite the name the first reminder fires at once or at the next
-        // daily slot the manager computes, then repeats each day.
-        var in_10_sec = new NotificationManager.NotificationTime(System.DateTime.Now);
+        // The time is "now", so the first reminder fires at once or at the next daily slot the
+        // manager computes, then repeats each day.
+        var firstReminder = new NotificationManager.NotificationTime(System.DateTime.Now);
 
         // This runs only once per process because of the PluginIntitalized guard; calling it again
         // directly registers a second reminder with the same arguments.
-        NotificationManager.Instance().RegisterNotification(in_10_sec, NotificationManager.INTERVAL_EVERY_DAY, 2, true, "Get Back To Fight Down Evil Robots and Iron Spiders Evading Our World... !");
+        NotificationManager.Instance().RegisterNotification(firstReminder, NotificationManager.INTERVAL_EVERY_DAY, 2, true, "Get Back To Fight Down Evil Robots and Iron Spiders Evading Our World... !");
     }
 
     //###################################################### GOOGLE ANALYTICS CALLS #######################################

@@ -50,7 +50,7 @@ public class BreakableThings : MonoBehaviour
                 // GetInt returns 0 when the key is missing, so no completion is scheduled then.
                 if (PlayerPrefs.GetInt("levelNumber") == 1)
                 {
-                    Invoke("Leve1Complete", 2f);
+                    Invoke("Level1Complete", 2f);
                 }
             }
 
@@ -72,7 +72,7 @@ public class BreakableThings : MonoBehaviour
         Destroy(transform.gameObject);
     }
 
-    void Leve1Complete()
+    void Level1Complete()
     {
         MySoundManager.Instance.LevelCompleteSound();
         PlayerPrefs.SetInt("PlayerTotalCash", PlayerPrefs.GetInt("PlayerTotalCash") + 5000);

@@ -41,7 +41,7 @@ public class ForAirTime : MonoBehaviour
                 // Stopping by name works because the coroutine is started with the same name
                 // string.
                 GameManager.Instance.StopCoroutine("ForAirTimeCalculations");
-                GameManager.Instance.myfixedfunctionforAirtime();
+                GameManager.Instance.AddLiveAirTimeToTotal();
                 GameManager.Instance.liveAirTimeText.text = "0";   
             }
         }
@@ -60,7 +60,7 @@ public class ForAirTime : MonoBehaviour
             {                
                 upsidedown = true;
                 GameManager.Instance.StopCoroutine("ForAirTimeCalculations");
-                GameManager.Instance.myfixedfunctionforAirtime();
+                GameManager.Instance.AddLiveAirTimeToTotal();
                 GameManager.Instance.liveAirTimeText.text = "0";                
             }
         }

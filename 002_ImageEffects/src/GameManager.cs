@@ -121,7 +121,7 @@ public class GameManager : MonoBehaviour
 
   bool isAIrStunt_Done_level_3 = false;
 
-  int c;
+  int driftFrameCount;
 
   bool isLevel4Loaded;
 
@@ -245,7 +245,7 @@ public class GameManager : MonoBehaviour
         totalAirTimeText.text = string.Empty;
         liveAirTimeText.text = string.Empty;
         totalAirImage.SetActive(true);
-        c = 0;
+        driftFrameCount = 0;
       }
 
       level_Num.text = PlayerPrefs.GetInt("levelNumber").ToString();
@@ -255,11 +255,11 @@ public class GameManager : MonoBehaviour
 
     if (PlayerPrefs.GetInt("levelNumber") == 4)
     {
-      // While drifting, the score is the count of drifting frames. c++ yields the old value, so
-      // four frames show 0, 1, 2, 3.
+      // While drifting, the score is the count of drifting frames. driftFrameCount++ yields the old
+      // value, so four frames show 0, 1, 2, 3.
       if (player_Vehicle.transform.GetComponent<RCC_CarControllerV3>().driftingNow && isLevel4Loaded)
       {
-        driftscore_count = c++;
+        driftscore_count = driftFrameCount++;
         Drift_Score_Text.text = driftscore_count.ToString();
       }
       else if (!player_Vehicle.transform.GetComponent<RCC_CarControllerV3>().driftingNow && isLevel4Loaded)
@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour
 
         Drift_Score_Text.text = string.Empty;
         driftscore_count = 0;
-        c = 0;
+        driftFrameCount = 0;
       }
 
     }
@@ -359,7 +359,7 @@ public class GameManager : MonoBehaviour
   }
 
   /// <summary>
-  /// Level 3's cash bonus is paid in myfixedfunctionforAirtime when the air goal is met, not here.
+  /// Level 3's cash bonus is paid in AddLiveAirTimeToTotal when the air goal is met, not here.
   /// </summary>
   private void level3Complete()
   {
@@ -391,7 +391,7 @@ public class GameManager : MonoBehaviour
   /// Adds the finished jump's live time to the total. Levels 3 and 5 set their air goal once the
   /// total reaches 500; level 3 pays its bonus only the first time.
   /// </summary>
-  public void myfixedfunctionforAirtime()
+  public void AddLiveAirTimeToTotal()
   {
 
     totalAirTime = totalAirTime + liveAirTime;
