@@ -203,7 +203,7 @@ public class UILevelSelection : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// /OKS the locked pane l_ button.
+	/// The OK button of the locked panel closes it.
 	/// </summary>
 	public void OkButtonOfLockedPanel(){
 		locked_Panel.SetActive (false);
